@@ -7,7 +7,7 @@ namespace SYVANEX.FlatFileList
   public delegate void AcceptFileHandler(object sender, AcceptFileArgs e);
   public delegate void AcceptDirHandler(object sender, AcceptDirArgs e);
   public delegate void FlatFileEventHandler(object sender, FlatFile flatFile);
-  public delegate void FlatDirEventHandler(object sender, FlatFile flatFile);
+  public delegate void FlatDirEventHandler(object sender, FlatDir flatDir);
 
   /// <summary>
   /// Creates a flat file list from all files and sub directories of a root.
@@ -109,6 +109,7 @@ namespace SYVANEX.FlatFileList
           if (acceptDirArgs.Accept)
           {
             FlatDir flatDir = CreateFlatDir(d.Name, parentDir);
+            OnFlatDirAdded(flatDir);
             ScanDir(d, flatDir);
           }
         }
@@ -132,11 +133,11 @@ namespace SYVANEX.FlatFileList
     /// <summary>
     /// Raises the <see cref="E:FlatDirAdded" /> event after a flat dir has been added.
     /// </summary>
-    /// <param name="flatFile">The flat file.</param>
-    public event FlatFileEventHandler? FlatDirAdded;
-    protected virtual void OnFlatDirAdded(FlatFile flatFile)
+    /// <param name="flatDir">The flat dir.</param>
+    public event FlatDirEventHandler? FlatDirAdded;
+    protected virtual void OnFlatDirAdded(FlatDir flatDir)
     {
-      FlatDirAdded?.Invoke(this, flatFile);
+      FlatDirAdded?.Invoke(this, flatDir);
     }
 
     /// <summary>

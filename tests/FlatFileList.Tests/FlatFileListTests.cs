@@ -84,6 +84,21 @@ namespace SYVANEX.FlatFileList.Tests
         }
 
         [Fact]
+        public void FlatDirAddedReportsEachAcceptedSubfolder()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "sub", "deeper"));
+            Directory.CreateDirectory(Path.Combine(root, "skip"));
+            var creator = new FlatFileListCreator();
+            creator.AcceptDir += (s, e) => e.Accept = e.Name != "skip";
+            var dirs = new List<string>();
+            creator.FlatDirAdded += (s, d) => dirs.Add(d.RelativePath);
+
+            creator.Scan(root, true);
+
+            Assert.Equal(new[] { "sub", Path.Combine("sub", "deeper") }, dirs);
+        }
+
+        [Fact]
         public void ExtensionsCreatorFiltersByExtension()
         {
             Write("a.TXT");
