@@ -36,7 +36,7 @@ namespace SYVANEX.FlatFileList.Tests
         }
 
         [Fact]
-        public void CreateListListsTheTreeAndClearsTheGivenList()
+        public void CreateListListsTheTreeAndRaisesFlatFileAdded()
         {
             Write("a.txt");
             Write(Path.Combine("sub", "b.txt"));
@@ -52,20 +52,11 @@ namespace SYVANEX.FlatFileList.Tests
             Assert.All(list, f => Assert.StartsWith(root, f.GetFullPath()));
             Assert.Equal(2, added);
             Assert.Equal(new[] { "a.txt" }, Paths(creator, false));
-        }
 
-        [Fact]
-        public void ScanAndANullListStillRaiseFlatFileAdded()
-        {
-            Write("a.txt");
-            Write(Path.Combine("sub", "b.txt"));
-            var creator = new FlatFileListCreator();
-            int added = 0;
-            creator.FlatFileAdded += (s, f) => added++;
-
+            // Scan, and CreateList with a null list, still raise FlatFileAdded.
+            added = 0;
             creator.Scan(root, true);
             creator.CreateList(root, true, null);
-
             Assert.Equal(4, added);
         }
 
