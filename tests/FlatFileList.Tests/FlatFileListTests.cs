@@ -28,9 +28,9 @@ namespace SYVANEX.FlatFileList.Tests
             File.SetLastWriteTime(path, new DateTime(2026, 1, 1).AddMinutes(minutes));
         }
 
-        private List<string> Paths(FlatFileListCreator creator, bool scanSubdirectories = true)
+        private List<string> Paths(FlatFileListCreator creator, bool scanSubdirectories = true, List<FlatFile>? list = null)
         {
-            var list = new List<FlatFile>();
+            list ??= new List<FlatFile>();
             creator.CreateList(root, scanSubdirectories, list);
             return list.Select(f => f.GetRelativePath()).OrderBy(p => p, StringComparer.Ordinal).ToList();
         }
@@ -45,10 +45,7 @@ namespace SYVANEX.FlatFileList.Tests
             creator.FlatFileAdded += (s, f) => added++;
             var list = new List<FlatFile> { new FlatFile(new FileInfo(Path.Combine(root, "a.txt")), null) };
 
-            creator.CreateList(root, true, list);
-
-            Assert.Equal(new[] { "a.txt", Path.Combine("sub", "b.txt") },
-                list.Select(f => f.GetRelativePath()).OrderBy(p => p, StringComparer.Ordinal));
+            Assert.Equal(new[] { "a.txt", Path.Combine("sub", "b.txt") }, Paths(creator, true, list));
             Assert.All(list, f => Assert.StartsWith(root, f.GetFullPath()));
             Assert.Equal(2, added);
             Assert.Equal(new[] { "a.txt" }, Paths(creator, false));
