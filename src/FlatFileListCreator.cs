@@ -59,7 +59,7 @@ namespace SYVANEX.FlatFileList
       fileList?.Clear();
 
       // The root folder gets no parent, which marks it as the root for path building.
-      FlatDir fakeParent = CreateFlatDir(this.rootDirectory, null!);
+      FlatDir rootDir = CreateFlatDir(this.rootDirectory, null!);
 
       DirectoryInfo root = new DirectoryInfo(rootDirectory);
 
@@ -67,7 +67,7 @@ namespace SYVANEX.FlatFileList
       if (!root.Exists)
         throw new DirectoryNotFoundException("Directory not found: " + rootDirectory);
 
-      ScanDir(root, fakeParent);
+      ScanDir(root, rootDir);
     }
 
     protected virtual FlatDir CreateFlatDir(string name, FlatDir parent)
